@@ -44,6 +44,36 @@ namespace Valletra.RCPlugin.Copy
             set { _DiscTypeInfo = value; NotifyPropertyChanged("DiscTypeInfo"); }
         }
 
+        public BurnImageTask()
+        {
+            InitializeComponent();
+
+            _engine = new EnginePx();
+            _engine.OnReading += _engine_OnReading;
+            _engine.OnNewMedia += _engine_OnNewMedia;
+            _engine.OnNoMedia += _engine_OnNoMedia;
+
+            _DriveList = new DriveList(_engine, _DriveSelection);
+            SelectDefaultDrive();
+            _DriveSelection.SelectionChanged += _DriveSelection_SelectionChanged;
+            UpdateDiscTypeInfo();
+
+            _recordImageTask = new RecordImageTaskPx(_engine);
+            _discTask = _recordImageTask;
+            _discTask.OnCheckMedia += _discTask_OnCheckMedia;
+            _discTask.OnInsertMedia += discTask_OnInsertMedia;
+            _discTask.OnError += discTask_OnError;
+            _discTask.OnComplete += discTask_OnComplete;
+            _discTask.OnCancelled += discTask_OnCancelled;
+            _discTask.OnProgress += discTask_OnProgress;
+
+            _BurnButton.Click += _BurnButton_Click;
+            _BrowseForImage.Click += _BrowseForImage_Click;
+            _SelectImage.Items.CurrentChanged += Items_CurrentChanged;
+            Properties.Settings.Default.PropertyChanged += Default_PropertyChanged;
+            OnHandleFiles += BurnImageTask_OnHandleFiles;
+        }
+
         #region Event Handlers
 
         /// <summary>
@@ -474,6 +504,18 @@ namespace Valletra.RCPlugin.Copy
             {
                 ((ValletraCentralFx.MainWindow)Application.Current.MainWindow).CreateBlockReasonForShutdown();
             }
+        }
+
+        /// <summary>
+        /// Puts the chosen image and the selected drive on the record-image task.
+        /// </summary>
+        private void ConfigureJob()
+        {
+            DrivePx drive = _DriveList.GetSelectedDrive();
+            _recordImageTask.ImageFilePath = _SelectImage.SelectedItem as string;
+            _discTask.drive = drive;
+            Properties.Settings.Default.LastRecorder = drive.GetDescription(PluginMgr.Current.Language);
+            Properties.Settings.Default.Save();
         }
 
         private void ConfigureVerify()

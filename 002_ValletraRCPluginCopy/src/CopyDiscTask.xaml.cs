@@ -40,6 +40,112 @@ namespace Valletra.RCPlugin.Copy
         private DriveList _SourceDriveList;
         private DriveList _DestDriveList;
 
+        public CopyDiscTask()
+        {
+            InitializeComponent();
+
+            _engine = new EnginePx();
+            _engine.OnReading += _engine_OnReading;
+            _engine.OnNewMedia += _engine_OnNewMedia;
+            _engine.OnNoMedia += _engine_OnNoMedia;
+
+            _SourceDriveList = new DriveList(_engine, _DriveSelectionSource);
+            _DestDriveList = new DriveList(_engine, _DriveSelectionDest);
+            SelectDefaultDrives();
+            _DriveSelectionSource.SelectionChanged += _DriveSelectionChanged;
+            _DriveSelectionDest.SelectionChanged += _DriveSelectionChanged;
+            _BurnButton.Click += _BurnButton_Click;
+            Properties.Settings.Default.PropertyChanged += Default_PropertyChanged;
+            LoadOptions();
+            _DriveSelectionChanged(this, new RoutedEventArgs());
+
+            Service labellerService = PluginMgr.Current.ServiceList["RcLabeller"];
+            DiscLabeller labeller = (labellerService != null) ? labellerService.GetService(typeof(DiscLabeller)) as DiscLabeller : null;
+            _LabellerInstalled = labeller != null && labeller.IsInstalled;
+
+            _discCopyTask = new DirectDiscCopyTaskPx(_engine);
+            _discDiskCopy = _discCopyTask;
+            _discDiskCopy.OnCheckMedia += OnCheckMedia;
+            _discDiskCopy.OnInsertMedia += discTask_OnInsertMedia;
+            _discDiskCopy.OnError += diskCopyDiscTask_OnError;
+            _discDiskCopy.OnComplete += discTask_OnComplete;
+            _discDiskCopy.OnCancelled += discTask_OnCancelled;
+            _discDiskCopy.OnProgress += discTask_OnProgress;
+
+            _createImageTask = new CreateImageTaskPx(_engine);
+            _discCreateImage = _createImageTask;
+            _discCreateImage.OnCheckMedia += OnCheckMedia;
+            _discCreateImage.OnInsertMedia += discTask_OnInsertMedia;
+            _discCreateImage.OnError += diskCopyDiscTask_OnError;
+            _discCreateImage.OnCancelled += discTask_OnCancelled;
+            _discCreateImage.OnProgress += discTask_OnProgress;
+            _discCreateImage.OnEnd += SaveImage_discTask_OnEnd;
+
+            _recordImageTask = new RecordImageTaskPx(_engine);
+            _discRecordImage = _recordImageTask;
+            _discRecordImage.OnInsertMedia += discTask_OnInsertMedia;
+            _discRecordImage.OnError += recordImageDiscTask_OnError;
+            _discRecordImage.OnComplete += discTask_OnComplete;
+            _discRecordImage.OnCancelled += discTask_OnCancelled;
+            _discRecordImage.OnProgress += discTask_OnProgress;
+        }
+
+        /// <summary>
+        /// The image that a staged copy saves and then burns; CleanupImage deletes it.
+        /// </summary>
+        private string TempImagePath
+        {
+            get { return System.IO.Path.Combine(System.IO.Path.GetTempPath(), Properties.Resources.Copy_TempImage); }
+        }
+
+        private void ConfigureDirectCopyJob(StartDiscTaskType discTaskType)
+        {
+            _cancelBurn = false;
+            _discCopyTask.SourceDrive = _SourceDriveList.GetSelectedDrive();
+            _discCopyTask.drive = _DestDriveList.GetSelectedDrive();
+            SaveSelectedDrives();
+        }
+
+        private void ConfigureCreateImageJob()
+        {
+            _cancelBurn = false;
+            _createImageTask.drive = _SourceDriveList.GetSelectedDrive();
+            _createImageTask.ImageFilePath = TempImagePath;
+            _recordImageTask.ImageFilePath = TempImagePath;
+            SaveSelectedDrives();
+        }
+
+        private void ConfigureBurnImageJob(StartDiscTaskType discTaskType)
+        {
+            _cancelBurn = false;
+            _recordImageTask.drive = _DestDriveList.GetSelectedDrive();
+            _recordImageTask.ImageFilePath = TempImagePath;
+            SaveSelectedDrives();
+        }
+
+        /// <summary>
+        /// Remembers the chosen drives for SelectDefaultDrives.
+        /// </summary>
+        private void SaveSelectedDrives()
+        {
+            Properties.Settings.Default.LastReader = _SourceDriveList.GetSelectedItem().Description;
+            Properties.Settings.Default.LastRecorder = _DestDriveList.GetSelectedItem().Description;
+            Properties.Settings.Default.Save();
+        }
+
+        /// <summary>
+        /// After the first burn the task's end runs _discTask_OnEnd, which starts the verify pass;
+        /// the verify pass ends without starting another.
+        /// </summary>
+        private void ConfigureVerify(StartDiscTaskType discTaskType)
+        {
+            _currentDiscTask.OnEnd -= _discTask_OnEnd;
+            if (discTaskType != StartDiscTaskType.DiscTaskTypeVerify)
+            {
+                _currentDiscTask.OnEnd += _discTask_OnEnd;
+            }
+        }
+
         private string _SourceDiscTypeInfo;
         /// <summary>
         /// Raised through NotifyPropertyChanged so the bound TextBlock refreshes.
@@ -351,13 +457,13 @@ namespace Valletra.RCPlugin.Copy
         }
 
         /// <summary>
-        /// After a task ends without error, a verify pass follows if _verifyEnabled is still true.
-        /// After an error, the drive of the current task is ejected.
+        /// After a task completes, a verify pass follows if _verifyEnabled is still true; a cancelled
+        /// task is not verified. After an error, the drive of the current task is ejected.
         /// </summary>
         void _discTask_OnEnd()
         {
             if (_verifyEnabled &&
-                this.TaskUIState != TaskUIState.TaskError)
+                this.TaskUIState == TaskUIState.TaskComplete)
             {
                 StartVerify();
             }
@@ -405,12 +511,12 @@ namespace Valletra.RCPlugin.Copy
         }
 
         /// <summary>
-        /// Runs when image creation ends. Unless the user cancelled, burning the image follows
-        /// straight away without further input.
+        /// Runs when image creation ends. When it succeeded (the page still shows its progress) and
+        /// the user did not cancel, burning the image follows straight away without further input.
         /// </summary>
         private void SaveImage_discTask_OnEnd()
         {
-            if (!_cancelBurn)
+            if (!_cancelBurn && this.TaskUIState == TaskUIState.TaskProgress)
             {
                 this.TaskUIState = TaskUIState.TaskUI;
                 BurnImage(StartDiscTaskType.DiscTaskTypeOverBurn);

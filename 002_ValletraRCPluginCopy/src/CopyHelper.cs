@@ -11,6 +11,8 @@ using Valletra.RCPlugin.RcBurnSupport;
 using RCEngineLib;
 using ValletraCentralFx.Framework;
 using RxFrameworkRes = ValletraCentralFx.Properties.Resources;
+using PluginFramework = Sonic.PluginFramework;
+using UTrace = Sonic.PluginFramework.UTrace;
 
 namespace Valletra.RCPlugin.Copy
 {

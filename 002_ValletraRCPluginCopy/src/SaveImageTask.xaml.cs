@@ -46,6 +46,37 @@ namespace Valletra.RCPlugin.Copy
 
         #endregion
 
+        public SaveImageTask()
+        {
+            InitializeComponent();
+
+            _engine = new EnginePx();
+            _engine.OnReading += _engine_OnReading;
+            _engine.OnNewMedia += _engine_OnNewMedia;
+            _engine.OnNoMedia += _engine_OnNoMedia;
+
+            _DriveList = new DriveList(_engine, _DriveSelection);
+            SelectDefaultDrive();
+            _DriveSelection.SelectionChanged += _DriveSelection_SelectionChanged;
+            UpdateDiscTypeInfo();
+
+            _createImageTask = new CreateImageTaskPx(_engine);
+            _discTask = _createImageTask;
+            _discTask.OnStart += _discTask_OnStart;
+            _discTask.OnCheckMedia += _discTask_OnCheckMedia;
+            _discTask.OnInsertMedia += discTask_OnInsertMedia;
+            _discTask.OnError += discTask_OnError;
+            _discTask.OnComplete += discTask_OnComplete;
+            _discTask.OnCancelled += discTask_OnCancelled;
+            _discTask.OnProgress += discTask_OnProgress;
+            _discTask.OnEnd += _discTask_OnEnd;
+
+            _BurnButton.Click += _BurnButton_Click;
+            _BrowseForImage.Click += _BrowseForImage_Click;
+
+            UpdateDefaultImageName();
+        }
+
         #region Private Event Handlers
 
         private void _DriveSelection_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -303,6 +334,28 @@ namespace Valletra.RCPlugin.Copy
             PluginMgr.Current.LockUI(false); // Free up other plugins UI.
         }
 
+        /// <summary>
+        /// Puts the image path and the selected drive on the create-image task. Without either,
+        /// the user is told and false is returned.
+        /// </summary>
+        private bool ConfigureJob()
+        {
+            DrivePx drive = (_DriveList != null) ? _DriveList.GetSelectedDrive() : null;
+            if (string.IsNullOrEmpty(_SelectImage.Text) || drive == null)
+            {
+                string message = (drive == null) ? Properties.Resources.Copy_ChooseSrcDrive : Properties.Resources.Copy_NoImageSelected;
+                MessageBoxWindow.Show(RxCertificates.ProductName, message, MessageBoxButton.OK, MessageBoxImage.Error);
+                return false;
+            }
+
+            _cancelBurn = false;
+            _createImageTask.ImageFilePath = _SelectImage.Text;
+            _discTask.drive = drive;
+            Settings.Default.LastReader = drive.GetDescription(PluginMgr.Current.Language);
+            Settings.Default.Save();
+            return true;
+        }
+
         private void StartJobCore()
         {
             ProjectResultType hr;
@@ -362,7 +415,7 @@ namespace Valletra.RCPlugin.Copy
 
                 // For a DVD9 disc in a drive that is not a DVDMinus9Recorder, the user is asked
                 // whether to continue.
-                if (disc.Valid && disc.PhysicalType == MediumPhysicalType.MEDIUM_DVD && disc.DVD9 && !driveSelected.DVDMinus9Recorder)
+                if (disc.Valid && disc.PhysicalType == MediaPhysicalType.MediaPhysicalTypeDVDPlusR && disc.DVD9 && !driveSelected.DVDMinus9Recorder)
                 {
                     if (MessageBoxResult.No == PluginMgr.Current.ShowMessageBox(this, Properties.Resources.Copy_NeedDashRDLRecorder, MessageBoxButton.YesNo, MessageBoxImage.Warning))
                     {
