@@ -218,7 +218,7 @@ namespace RCEngineLib
         internal static string ReadVolumeLabel(string path)
         {
             byte[] descriptor = new byte[2048];
-            using (FileStream stream = File.OpenRead(path))
+            using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
             {
                 if (stream.Length < 0x8000 + descriptor.Length)
                     return string.Empty;
@@ -471,7 +471,7 @@ namespace RCEngineLib
             if (!compare)
                 Directory.CreateDirectory(targetDirectory);
             using (FileStream input = File.OpenRead(SourcePath))
-            using (FileStream output = compare ? File.OpenRead(TargetPath) : File.Create(TargetPath))
+            using (FileStream output = compare ? File.OpenRead(TargetPath) : new FileStream(TargetPath, FileMode.Create, FileAccess.Write, FileShare.Read))
             {
                 long total = input.Length;
                 long done = 0;
