@@ -75,6 +75,8 @@ namespace ValletraCentralFx
             if (task is OptionTask)
             {
                 ShowOptionsDlg(task);
+                RcTaskUI current = _pageHost.Content as RcTaskUI;
+                _taskList.SelectedItem = current == null ? null : current.TaskInfo;
                 return;
             }
             RcTaskUI page;
@@ -93,7 +95,7 @@ namespace ValletraCentralFx
         {
             OptionTask option = task as OptionTask;
             foreach (Plugin plugin in _plugins)
-                if (option == null && (plugin.TaskItems.Contains(task)) && plugin.OptionItems.Count > 0)
+                if (option == null && plugin.TaskItems.Contains(task) && plugin.OptionItems.Count > 0)
                     option = plugin.OptionItems[0];
             if (option == null)
                 return;
