@@ -57,6 +57,12 @@ namespace RcCopy.Tests
         }
 
         [Fact]
+        public void NoPathGivesNoPath()
+        {
+            Assert.Null(CopyHelper.MainGIPath(null));
+        }
+
+        [Fact]
         public void NewestImageIsFirstAndEachFileStandsOnce()
         {
             string relative = "recent-" + Guid.NewGuid().ToString("N") + ".iso";
