@@ -169,7 +169,7 @@ namespace RCEngineLib
     /// <summary>What is known of the disc in a drive, read from its disc.iso.</summary>
     public class DiscPx
     {
-        private const long DVD5Bytes = 4700000000L;
+        internal const long DVD5Bytes = 4700000000L;
         private const long DVD9Bytes = 8540000000L;
 
         internal DiscPx(string path)
@@ -447,7 +447,7 @@ namespace RCEngineLib
             {
                 if (write)
                     TargetDisc.Eject(false);
-                NeedMediaType needed = new FileInfo(SourcePath).Length > 4700000000L
+                NeedMediaType needed = new FileInfo(SourcePath).Length > DiscPx.DVD5Bytes
                     ? NeedMediaType.MediaNeededDVD9 | NeedMediaType.needMediaDVDDL : 0;
                 if (AskForMedia(TargetDisc, write ? needed : 0))
                     return false;
@@ -565,7 +565,7 @@ namespace RCEngineLib
         public bool IsDragonInstalled { get { return false; } }
         /// <summary>The simulated recorder always closes the disc.</summary>
         public bool Finalized { get { return true; } }
-        public bool ImageDVD9 { get { return File.Exists(ImageFilePath) && new FileInfo(ImageFilePath).Length > 4700000000L; } }
+        public bool ImageDVD9 { get { return File.Exists(ImageFilePath) && new FileInfo(ImageFilePath).Length > DiscPx.DVD5Bytes; } }
 
         /// <summary>
         /// A .gi image is the engine's own copy of a disc and has the logical type of that disc.
