@@ -474,10 +474,13 @@ namespace Valletra.RCPlugin.Copy
 
             ConfigureJob();
 
-            // When the path cannot be locked, the job does not start. The lock is released by
-            // UnlockPaths in EnableControls.
+            // When the path cannot be locked, the job does not start and the controls come back.
+            // The lock is released by UnlockPaths in EnableControls.
             if (!CommonBurnDlg.TryLockPath(_discTask.drive, this))
+            {
+                EnableControls();
                 return;
+            }
 
             ConfigureVerify();
 
@@ -584,7 +587,7 @@ namespace Valletra.RCPlugin.Copy
             if ((mediaType & NeedMediaType.needMediaDVDDL) != 0 && !_discTask.drive.DVD9Recorder)
             {
                 extraInfo.Append(Properties.Resources.Copy_NoDVDDLSupport);
-                lacksSupport = false;
+                lacksSupport = true;
             }
             else if ((((mediaType & NeedMediaType.needMediaDVDDL) != 0 && (mediaType & NeedMediaType.needMediaNotOverwritable) != 0 && disc.PhysicalType == RCEngineLib.MediaPhysicalType.MEDIA_TYPE_DVDR) ||
                ((mediaType & NeedMediaType.needMediaDVDDL) != 0 && (mediaType & NeedMediaType.needMediaOverwritable) != 0 && disc.PhysicalType == RCEngineLib.MediaPhysicalType.MEDIA_TYPE_DVDRW) ||

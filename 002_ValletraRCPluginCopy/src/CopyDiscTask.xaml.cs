@@ -534,6 +534,10 @@ namespace Valletra.RCPlugin.Copy
             // lock the destination drive
             if (!CommonBurnDlg.TryLockPath(_discRecordImage.drive, this))
             {
+                if (this.TaskUIState == TaskUIState.TaskUI)
+                {
+                    EnableControls();
+                }
                 return;
             }
             _currentDiscTask = _discRecordImage;
@@ -726,6 +730,7 @@ namespace Valletra.RCPlugin.Copy
                 // lock the source drive
                 if (!CommonBurnDlg.TryLockPath(_discCreateImage.drive, this))
                 {
+                    EnableControls();
                     return;
                 }
                 _currentDiscTask = (_createImageTask as DiscTaskPx);
@@ -742,6 +747,7 @@ namespace Valletra.RCPlugin.Copy
                 if (!CommonBurnDlg.TryLockPath(_discDiskCopy.drive, this) ||
                     !CommonBurnDlg.TryLockPath(_discCopyTask.SourceDrive, this))
                 {
+                    EnableControls();
                     return;
                 }
 
@@ -835,7 +841,7 @@ namespace Valletra.RCPlugin.Copy
                 !_currentDiscTask.drive.DVD9Recorder))
             {
                 warningText.Append(Properties.Resources.Copy_NoDVDDLSupport);
-                isWarn = false;
+                isWarn = true;
             }
             else if (((mediaType & NeedMediaType.MediaNeededDVD9) == NeedMediaType.MediaNeededDVD9) &&
                      ((mediaType & NeedMediaType.MediaNeededDLMinus) == NeedMediaType.MediaNeededDLMinus) &&

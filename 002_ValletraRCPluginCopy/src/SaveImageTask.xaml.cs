@@ -233,15 +233,18 @@ namespace Valletra.RCPlugin.Copy
             if(filter.ToString().EndsWith("|"))
                 filter.Remove(filter.Length - 1, 1);
 
+            // An empty box or a root-only path has no folder part; the dialog then gets the name
+            // part alone.
+            string imageDir = string.IsNullOrWhiteSpace(_SelectImage.Text) ? null : Path.GetDirectoryName(_SelectImage.Text);
             string strInitialDir = Settings.Default.LastBrowseDir;
             if (string.IsNullOrEmpty(strInitialDir))
             {
-                strInitialDir = Path.GetDirectoryName(_SelectImage.Text);
+                strInitialDir = imageDir;
             }
 
             // imagefile name
-            dlg.FileName = Path.GetDirectoryName(_SelectImage.Text).TrimEnd(Path.DirectorySeparatorChar) +
-                Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(_SelectImage.Text);
+            dlg.FileName = (imageDir == null ? string.Empty : imageDir.TrimEnd(Path.DirectorySeparatorChar) +
+                Path.DirectorySeparatorChar) + Path.GetFileNameWithoutExtension(_SelectImage.Text);
             dlg.InitialDirectory = strInitialDir;
             dlg.Filter = filter.ToString();
             dlg.OverwritePrompt = false;
