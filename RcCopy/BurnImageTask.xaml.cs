@@ -317,7 +317,7 @@ namespace Valletra.RCPlugin.Copy
         {
             if (_DriveList != null)
             {
-                DrivePx drive = _DriveList.GetSelectedDrive(); ;
+                DrivePx drive = _DriveList.GetSelectedDrive();
                 CommonBurnDlg.HandleEjectButtonClick(drive, this);
             }
         }
@@ -524,10 +524,9 @@ namespace Valletra.RCPlugin.Copy
         private void ConfigureVerify()
         {
             _verifyEnabled = IsVerifyNeeded();
-            RecordDiscTaskPx recordDiscTask = _discTask as RecordDiscTaskPx;
             // The BD verify-not-required flag is always the inverse of the verify decision made
             // just above.
-            recordDiscTask.EnableBDVerifyNotRequired = !_verifyEnabled;
+            _recordImageTask.EnableBDVerifyNotRequired = !_verifyEnabled;
         }
 
         private bool IsVerifyNeeded()
@@ -536,14 +535,13 @@ namespace Valletra.RCPlugin.Copy
 
             if (Properties.Settings.Default.VerifyEnabled)
             {
-                RecordImageTaskPx recordImageTask = _discTask as RecordImageTaskPx;
                 // Even with verify turned on in settings, only these image logical types are
                 // verified; any other type burns without verify.
-                if (recordImageTask.ImageLogicalType == MediaLogicalType.UDTEDVDROMImage ||
-                    recordImageTask.ImageLogicalType == MediaLogicalType.VideoDVDDTEDImage ||
-                    recordImageTask.ImageLogicalType == MediaLogicalType.AllDVDRDTEImage ||
-                    recordImageTask.ImageLogicalType == MediaLogicalType.AllDVDRSDLImage ||
-                    recordImageTask.ImageLogicalType == MediaLogicalType.InterchangeCDROM)
+                if (_recordImageTask.ImageLogicalType == MediaLogicalType.UDTEDVDROMImage ||
+                    _recordImageTask.ImageLogicalType == MediaLogicalType.VideoDVDDTEDImage ||
+                    _recordImageTask.ImageLogicalType == MediaLogicalType.AllDVDRDTEImage ||
+                    _recordImageTask.ImageLogicalType == MediaLogicalType.AllDVDRSDLImage ||
+                    _recordImageTask.ImageLogicalType == MediaLogicalType.InterchangeCDROM)
                     verifyNeeded = true;
             }
             return verifyNeeded;
@@ -637,7 +635,6 @@ namespace Valletra.RCPlugin.Copy
                 // Counts finished copies. With 3 copies: after the first, index 1 shows Continue
                 // and Cancel; after the third, index 3 shows only Done.
                 _currentCopyIndex++;
-                string formatedText;
 
                 CompleteData.ShowContinue = _currentCopyIndex < _MultipleCopySpinner.DecimalValue;
                 CompleteData.ShowCancel = _currentCopyIndex < _MultipleCopySpinner.DecimalValue;
@@ -647,8 +644,7 @@ namespace Valletra.RCPlugin.Copy
 
                 CompleteData.ShowMakeAnother = false;
 
-                formatedText = ValletraCentralFx.Properties.Resources.RcsRecordingMultipleCopyCompletedFormat(_currentCopyIndex, _MultipleCopySpinner.DecimalValue);
-                CompleteData.Text = formatedText;
+                CompleteData.Text = ValletraCentralFx.Properties.Resources.RcsRecordingMultipleCopyCompletedFormat(_currentCopyIndex, _MultipleCopySpinner.DecimalValue);
 
                 // Alert the user after the last copy that the media won't be closed
                 if (_MultipleCopySpinner.DecimalValue == _currentCopyIndex && _IsOpenDVD9)
@@ -691,15 +687,12 @@ namespace Valletra.RCPlugin.Copy
 
         public void discTask_OnProgress(TaskProgressPx progress)
         {
-            DiscTaskPx discTask = _recordImageTask as DiscTaskPx;
-
-            ProgressData.CurrentSpeed = (double)progress.CurrentSpeed;
-            ProgressData.TargetSpeed = (double)progress.TargetSpeed;
+            ProgressData.CurrentSpeed = progress.CurrentSpeed;
+            ProgressData.TargetSpeed = progress.TargetSpeed;
             ProgressData.Percent = progress.Percent;
             ProgressData.SecondsLeft = progress.TimeLeft;
-            ProgressData.TargetSpeed = (double)progress.TargetSpeed;
             ProgressData.AdditionalText = DiscTaskHelper.FormatProgressTextKB(progress);
-            ProgressData.DriveText = discTask.drive.GetDescription(PluginMgr.Current.Language);
+            ProgressData.DriveText = _recordImageTask.drive.GetDescription(PluginMgr.Current.Language);
 
             // The first progress event moves the UI into the progress state; later events leave
             // the state alone.

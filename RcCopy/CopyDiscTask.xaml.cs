@@ -184,13 +184,13 @@ namespace Valletra.RCPlugin.Copy
         {
             if (_SourceDriveList != null  &&
                 _SourceDriveList.GetSelectedDrive() != null &&
-                ((IDrivePx)(drive)).index == _SourceDriveList.GetSelectedDrive().index)
+                drive.index == _SourceDriveList.GetSelectedDrive().index)
             {
                 SourceDiscTypeInfo = ValletraCentralFx.Properties.Resources.RcsReadingDisc;
             }
             if (_DestDriveList != null &&
                 _DestDriveList.GetSelectedDrive() != null &&
-                ((IDrivePx)(drive)).index == _DestDriveList.GetSelectedDrive().index)
+                drive.index == _DestDriveList.GetSelectedDrive().index)
             {
                 DestDiscTypeInfo = ValletraCentralFx.Properties.Resources.RcsReadingDisc;
             }
@@ -378,8 +378,7 @@ namespace Valletra.RCPlugin.Copy
         void Default_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             LoadOptions();
-            RoutedEventArgs args = new RoutedEventArgs();
-            _DriveSelectionChanged(sender, args);
+            _DriveSelectionChanged(sender, new RoutedEventArgs());
         }
 
         /// <summary>
@@ -469,7 +468,7 @@ namespace Valletra.RCPlugin.Copy
             }
             else if (this.TaskUIState == TaskUIState.TaskError)
             {
-                ((IDrivePx)(((IDiscTaskPx)(_currentDiscTask)).drive)).Eject(false);
+                _currentDiscTask.drive.Eject(false);
             }
         }
 
@@ -481,15 +480,13 @@ namespace Valletra.RCPlugin.Copy
             {
                 // The path always comes from the record-image task, also when this runs after the
                 // create-image task was cancelled.
-                RecordImageTaskPx task = _recordImageTask;
-                
-                if (!string.IsNullOrEmpty(task.ImageFilePath))
+                if (!string.IsNullOrEmpty(_recordImageTask.ImageFilePath))
                 {
-                    System.IO.File.Delete(task.ImageFilePath);
-                    string imageExtension = System.IO.Path.GetExtension(task.ImageFilePath);
+                    System.IO.File.Delete(_recordImageTask.ImageFilePath);
+                    string imageExtension = System.IO.Path.GetExtension(_recordImageTask.ImageFilePath);
                     // With no extension, GetExtension returns an empty string and the base is the
                     // whole path.
-                    string imageNameBase = task.ImageFilePath.Substring(0, (task.ImageFilePath.Length - imageExtension.Length));
+                    string imageNameBase = _recordImageTask.ImageFilePath.Substring(0, (_recordImageTask.ImageFilePath.Length - imageExtension.Length));
                     // Besides the image itself, files with a two-digit copy number starting at 11
                     // are removed. For an image path ending in disc.iso that is first "disc
                     // (11).iso", then "disc (12).iso", stopping at the first number with no file.
@@ -542,9 +539,8 @@ namespace Valletra.RCPlugin.Copy
             }
             _currentDiscTask = _discRecordImage;
 
-            RecordDiscTaskPx task = _currentDiscTask as RecordDiscTaskPx;
             // Set from the verify option before Start, so the task has it when it begins.
-            task.EnableBDVerifyNotRequired = !_verifyEnabled;
+            _recordImageTask.EnableBDVerifyNotRequired = !_verifyEnabled;
             
             ProjectResultType psResult = _currentDiscTask.Start(discTaskType);
 
@@ -589,8 +585,7 @@ namespace Valletra.RCPlugin.Copy
                 }
                 else if (_currentDiscTask == _discRecordImage)
                 {
-                    RecordImageTaskPx task = _currentDiscTask as RecordImageTaskPx;
-                    logicalType = task.ImageLogicalType;
+                    logicalType = _recordImageTask.ImageLogicalType;
                 }
                 else
                 {
@@ -683,11 +678,10 @@ namespace Valletra.RCPlugin.Copy
             else
             {
                 ConfigureDirectCopyJob(StartDiscTaskType.DiscTaskTypeVerify);
-                DiscTaskPx verifyTask = _discCopyTask as DiscTaskPx;
-                ProjectResultType psResult = verifyTask.Start(StartDiscTaskType.DiscTaskTypeVerify);
+                ProjectResultType psResult = _discCopyTask.Start(StartDiscTaskType.DiscTaskTypeVerify);
                 if (psResult != ProjectResultType.SNPROJECT_RESULT_OK)
                 {
-                    CopyHelper.ShowStartupError(psResult, this, verifyTask);
+                    CopyHelper.ShowStartupError(psResult, this, _discCopyTask);
                     if (this.TaskUIState == TaskUIState.TaskUI)
                     {
                         EnableControls();
@@ -733,7 +727,7 @@ namespace Valletra.RCPlugin.Copy
                     EnableControls();
                     return;
                 }
-                _currentDiscTask = (_createImageTask as DiscTaskPx);
+                _currentDiscTask = _createImageTask;
                 psResult = _currentDiscTask.Start(StartDiscTaskType.DiscTaskTypeImageCreate);
             }
             else
@@ -751,10 +745,9 @@ namespace Valletra.RCPlugin.Copy
                     return;
                 }
 
-                _currentDiscTask = _discCopyTask as DiscTaskPx;
+                _currentDiscTask = _discCopyTask;
 
-                RecordDiscTaskPx task = _currentDiscTask as RecordDiscTaskPx;
-                task.EnableBDVerifyNotRequired = !_verifyEnabled;
+                _discCopyTask.EnableBDVerifyNotRequired = !_verifyEnabled;
 
                 psResult = _currentDiscTask.Start(StartDiscTaskType.DiscTaskTypeOverBurn);
 

@@ -134,7 +134,7 @@ namespace Valletra.RCPlugin.Copy
 
 			// Pop up the drive's interface if we need to
 			if (drivePopup)
-                ((IDrivePx)discTask.drive).Eject(false);
+                discTask.drive.Eject(false);
 
 			// Change the task state if we need to
 			if (changeTaskState)

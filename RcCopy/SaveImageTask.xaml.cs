@@ -382,10 +382,9 @@ namespace Valletra.RCPlugin.Copy
             hr = _discTask.Start(StartDiscTaskType.StartDiscTaskDefault);
             if (hr != ProjectResultType.PROJECT_RESULT_SUCCESS)
             {
-                // 0xE0002023 exceeds int.MaxValue, so it needs an unchecked cast to compare
-                // against the int value of hr. This result is reported as a disk space error that
-                // shows _createImageTask.NeededKB.
-                if ((int)hr == unchecked((int)0xE0002023))
+                // Not enough space is reported as a disk space error that shows
+                // _createImageTask.NeededKB.
+                if (hr == ProjectResultType.RC_CreateImage_NotEnoughSpace)
                 {
                     ErrorData.Reset();
                     ErrorData.ErrorButtons = ErrorButtons.Ok;
@@ -492,12 +491,10 @@ namespace Valletra.RCPlugin.Copy
 
         public void discTask_OnProgress(TaskProgressPx progress)
         {
-            // This keeps a local reference so the whole update reads from one task instance.
-            DiscTaskPx discTask = _discTask;
             ProgressData.Percent = progress.Percent;
             ProgressData.SecondsLeft = progress.TimeLeft;
             ProgressData.AdditionalText = DiscTaskHelper.FormatProgressTextKB(progress);
-            ProgressData.DriveText = discTask.drive.GetDescription(PluginMgr.Current.Language);
+            ProgressData.DriveText = _discTask.drive.GetDescription(PluginMgr.Current.Language);
 
             // The state is assigned only on the first progress event, not on every tick.
             if (TaskUIState != TaskUIState.Progress)

@@ -82,14 +82,8 @@ namespace RCEngineLib
         }
     }
 
-    public interface IDrivePx
-    {
-        int index { get; }
-        void Eject(bool closeTray);
-    }
-
     /// <summary>A simulated drive: a folder whose disc.iso is the disc in it.</summary>
-    public class DrivePx : IDrivePx
+    public class DrivePx
     {
         internal const string DiscFileName = "disc.iso";
         private const string EjectedFileName = "ejected.iso";
@@ -288,18 +282,13 @@ namespace RCEngineLib
         public long TotalKB { get; private set; }
     }
 
-    public interface IDiscTaskPx
-    {
-        DrivePx drive { get; }
-    }
-
     /// <summary>
     /// A task of the engine. Start checks the inputs and returns what is wrong; otherwise the work
     /// runs in the background and raises OnStart, OnInsertMedia while a disc is missing or a
     /// written disc is in the way, OnCheckMedia, OnProgress, then OnComplete, OnError or
     /// OnCancelled, then OnEnd, all on the thread that called Start.
     /// </summary>
-    public abstract class DiscTaskPx : IDiscTaskPx
+    public abstract class DiscTaskPx
     {
         internal const int BytesPerSecond = 4 << 20;
         internal const int OneXBytesPerSecond = 1385000;
