@@ -424,18 +424,18 @@ namespace Valletra.RCPlugin.Copy
             if (drive != null)
             {
                 // Check to be sure he drive is not in use by someone else.
-                string driveUser;
+                string lockedEngineIndex;
                 string driveDisplayName = drive.GetDescription(PluginMgr.Current.Language);
                 string errStr;
 
 
                 // When the drive is in use, IsAvailable reports who holds it, and that goes into
                 // the busy message.
-                bool driveIsAvailable = drive.IsAvailable(out driveUser);
+                bool driveIsAvailable = drive.IsAvailable(out lockedEngineIndex);
 
                 if (!driveIsAvailable)
                 {
-                    errStr = string.Format(ValletraCentralFx.Properties.Resources.RcsErrorDriveBusy, driveDisplayName, driveUser);
+                    errStr = string.Format(ValletraCentralFx.Properties.Resources.RcsErrorDriveBusy, driveDisplayName, lockedEngineIndex);
 
                     MessageBoxWindow.Show(RxCertificates.ProductName, errStr, MessageBoxButton.OK, MessageBoxImage.Hand);
                     return;
@@ -817,23 +817,23 @@ namespace Valletra.RCPlugin.Copy
                 // the list is built on a later call.
                 if (_ValidFileAssociations == null && TaskInfo != null && TaskInfo.FileAssociationList != null)
                 {
-                    bool Iso2Enabled = false;
+                    bool isSupported = false;
                     List<FileAssociation> validItems = new List<FileAssociation>();
                     foreach (FileAssociation fa in TaskInfo.FileAssociationList)
                     {
                         // The flag is reset for each association. .c2d, .bin and .cue are kept
                         // only when IsDragonInstalled, which needs _recordImageTask to be set
                         // already.
-                        Iso2Enabled = true;
+                        isSupported = true;
                         if ((fa.Extension.ToLower().CompareTo(".c2d") == 0) ||
                             (fa.Extension.ToLower().CompareTo(".bin") == 0) ||
                             (fa.Extension.ToLower().CompareTo(".cue") == 0))
                         {
                                 if (!_recordImageTask.IsDragonInstalled) 
-                                    Iso2Enabled = false;
+                                    isSupported = false;
                         }
 
-                        if (Iso2Enabled)
+                        if (isSupported)
                         {
                             validItems.Add(fa);
                         }

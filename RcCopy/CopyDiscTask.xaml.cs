@@ -1099,12 +1099,12 @@ namespace Valletra.RCPlugin.Copy
                                     _LabellerData.TrackInfo.Add(trackInfo);
                                 }
                             }
-                            string title2;
-                            string performer2;
-                            string comment2;
-                            sourceDisc.GetCDText(out title2, out performer2, out comment2);
-                            _LabellerData.DiscTitle = title2;
-                            _LabellerData.DiscPerformer = performer2;
+                            string discTitle;
+                            string discPerformer;
+                            string discComment;
+                            sourceDisc.GetCDText(out discTitle, out discPerformer, out discComment);
+                            _LabellerData.DiscTitle = discTitle;
+                            _LabellerData.DiscPerformer = discPerformer;
                             // Only the title has a fallback here; an empty performer is filled in
                             // cmdBindingDiscLabeler_Executed.
                             if (string.IsNullOrEmpty(_LabellerData.DiscTitle))

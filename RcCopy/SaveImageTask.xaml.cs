@@ -309,14 +309,14 @@ namespace Valletra.RCPlugin.Copy
 
             if (drive != null)
             {
-                string sDriveLetter;
+                string lockedEngineIndex;
                 string desc = drive.GetDescription(PluginMgr.Current.Language);
                 string strBuffer;
 
-                bool bAvailable = drive.IsAvailable(out sDriveLetter);
+                bool bAvailable = drive.IsAvailable(out lockedEngineIndex);
                 if (!bAvailable)
                 {
-                    strBuffer = string.Format(ValletraCentralFx.Properties.Resources.RcsErrorDriveBusy, desc, sDriveLetter);
+                    strBuffer = string.Format(ValletraCentralFx.Properties.Resources.RcsErrorDriveBusy, desc, lockedEngineIndex);
                     MessageBoxWindow.Show(RxCertificates.ProductName, strBuffer, MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
